@@ -155,7 +155,7 @@ public class UIManager : tk2dUIBaseDemoController {
         PlayerPrefs.SetString("LivesRemain", "NotSelected");
         PlayerPrefs.SetString("UnderMin", "NotSelected");
         PlayerPrefs.SetString("UmissUloose", "Selected");
-        PlayerPrefs.SetString("x", "NotSelected");
+        PlayerPrefs.SetString("Tutorial", "NotSelected");
         
         RealPlayer.GetComponent<Animator>().SetBool("isIdle", true);
 
