@@ -17,6 +17,7 @@ public static class Program {
 	}
 
 	public static void Start() {
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		PlayerLoop.scenes.Add(("Menu", Menu));
 		PlayerLoop.scenes.Add(("BasketBallNew", BasketBallNew));
 		Application.LoadLevel(0);
@@ -68,10 +69,10 @@ public static class Program {
 
 	static string Status() {
 		var player = GameObject.Find("Player");
-		return string.Format(CultureInfo.InvariantCulture, "t {0:0.00} | scenes {1} | windows {2} | TimeValue {3} BallLeftText {4} BallScoreShow {5} | score {6} | player {7}",
+		return string.Format("t {0:0.00} | scenes {1} | windows {2} | TimeValue {3} BallLeftText {4} BallScoreShow {5} | score {6} | player {7}",
 			Time.time, string.Join(" ", PlayerLoop.loaded), string.Join(" ", windows.Where(w => GameObject.Find(w))),
 			Shown("TimeValue"), Shown("BallLeftText"), Shown("BallScoreShow"), BallScript.scoreCount,
-			player ? string.Format(CultureInfo.InvariantCulture, "x {0:0.##} z {1:0.##}", player.transform.position.x, player.transform.position.z) : "-");
+			player ? string.Format("x {0:0.##} z {1:0.##}", player.transform.position.x, player.transform.position.z) : "-");
 	}
 
 	static string Shown(string name) {
