@@ -117,9 +117,8 @@ public class UIManager : tk2dUIBaseDemoController {
             Global.CAN_SWIPE = false;
         }
 
-        // GetKey stays true while the key is held, so OnPause and its ad call run every frame
-        // while Escape is down.
-        if ((Input.GetKey(KeyCode.Escape)) && (!(UI_Home.gameObject.activeSelf)) && (!(UI_Mode.gameObject.activeSelf)))
+        // GetKeyDown is true only in the frame the key goes down, so holding Escape pauses once.
+        if ((Input.GetKeyDown(KeyCode.Escape)) && (!(UI_Home.gameObject.activeSelf)) && (!(UI_Mode.gameObject.activeSelf)))
         {
             OnPause();
         }

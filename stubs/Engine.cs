@@ -201,10 +201,11 @@ namespace UnityEngine {
 		// host: the touch and the keys held in this frame
 		public static Touch touch;
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
 
 		public static Touch GetTouch(int index) => touch;
 
-		public static bool GetKey(KeyCode key) => keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !keysBefore.Contains(key);
 	}
 
 	public static class Screen {
@@ -270,6 +271,7 @@ namespace UnityEngine {
 			during?.Invoke();
 			Each(b => b.RunDue());
 			Each(b => { if (b.started) Send(b, "LateUpdate"); });
+			Input.keysBefore = new HashSet<KeyCode>(Input.keys);
 			var gone = destroys.ToArray();
 			destroys.Clear();
 			foreach (var o in gone)
