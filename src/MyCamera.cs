@@ -11,6 +11,7 @@ public class MyCamera : MonoBehaviour {
 	Transform target;
 	Vector3 targetPos;
 	bool follow;
+	IEnumerator smoothPosRoutine;
 
 	Transform mTrans;
 	float speed = 8;
@@ -80,18 +81,20 @@ public class MyCamera : MonoBehaviour {
 		targetPos = mTrans.position;
 		StartCoroutine (Smooth (1,2,0.5f));
 		// Rises from 10 above the current height back down to it over 0.5 s.
-		StartCoroutine (SmoothPos (targetPos.y+10,targetPos.y,0.5f));
+		StartCoroutine (smoothPosRoutine = SmoothPos (targetPos.y+10,targetPos.y,0.5f));
 		follow = true;
 	}
 
 	public void SmoothFollow(){
-		StopCoroutine ("SmoothPos");
+		// SmoothPos is not started by name, so it is stopped by the routine it was started with.
+		if (smoothPosRoutine != null)
+			StopCoroutine (smoothPosRoutine);
 		// Aims 25 above the target, then SmoothPos sweeps the height from 25 to -10 in absolute
 		// world y, over 5 s.
 		targetPos = Global.TARGET.transform.position;
 		targetPos.y+=25;
 		StartCoroutine (Smooth (0.6f,0.3f,5));
-		StartCoroutine (SmoothPos (25,-10,5));
+		StartCoroutine (smoothPosRoutine = SmoothPos (25,-10,5));
 		follow = true;
 	}
 	

@@ -140,6 +140,8 @@ namespace UnityEngine {
 
 		public void StopCoroutine(string methodName) => routines.RemoveAll(r => r.name == methodName);
 
+		public void StopCoroutine(IEnumerator routine) => routines.RemoveAll(r => r.steps == routine);
+
 		public void StopAllCoroutines() => routines.Clear();
 
 		public void Invoke(string methodName, float time) => invokes.Add((methodName, Time.time + time));
