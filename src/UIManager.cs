@@ -49,7 +49,7 @@ public class UIManager : tk2dUIBaseDemoController {
                 }
                 if (RealPlayer.gameObject.CompareTag("BasketBallPlayer2"))
                 {
-                    StartCoroutine(playerIdel());
+                    StartCoroutine(playerIdle());
                 }
             }
             else
@@ -63,7 +63,7 @@ public class UIManager : tk2dUIBaseDemoController {
             Global.OnStart();
     }
 
-    IEnumerator playerIdel()
+    IEnumerator playerIdle()
     {
         yield return new WaitForSeconds(0.2f);
         RealPlayer.GetComponent<Animator>().SetBool("isIdle", true);
