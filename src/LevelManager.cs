@@ -8,7 +8,7 @@ public class LevelManager : MonoBehaviour {
 	public TextMesh BallLeft;
 	public TextMesh TimerControl;
 
-	public static float timer, t, getTimeValue;
+	public static float timer, startTime, getTimeValue;
 	public static Transform currentBall;
 	public Transform ballRef;
 	bool onetime;
@@ -20,14 +20,14 @@ public class LevelManager : MonoBehaviour {
 
 	void Update()
 	{
-		// timer and t are set by UIManager when timed mode starts; until then both stay 0.
-		if (PlayerPrefs.GetString ("UnderMin") == "Selected" && Time.time - t < timer)
+		// timer and startTime are set by UIManager when timed mode starts; until then both stay 0.
+		if (PlayerPrefs.GetString ("UnderMin") == "Selected" && Time.time - startTime < timer)
 		{
-			TimerControl.text = ((int)(timer - (Time.time - t))).ToString();
+			TimerControl.text = ((int)(timer - (Time.time - startTime))).ToString();
 		}
 		// Computed every frame, even when not in timed mode, because the UI shows it each frame.
-		getTimeValue = ((int)(timer - (Time.time - t)));
-		if (Time.time - t >= timer && PlayerPrefs.GetString("UnderMin") == "Selected" && onetime)
+		getTimeValue = ((int)(timer - (Time.time - startTime)));
+		if (Time.time - startTime >= timer && PlayerPrefs.GetString("UnderMin") == "Selected" && onetime)
 		{
 			onetime = false;
 			// onetime makes sure game over is raised only once per load of this component.

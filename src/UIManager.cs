@@ -45,7 +45,7 @@ public class UIManager : tk2dUIBaseDemoController {
                 if (PlayerPrefs.GetString("UnderMin") == "Selected")
                 {
                     LevelManager.timer = 60;
-                    LevelManager.t = Time.time;
+                    LevelManager.startTime = Time.time;
                 }
                 if (RealPlayer.gameObject.CompareTag("BasketBallPlayer2"))
                 {
@@ -179,8 +179,8 @@ public class UIManager : tk2dUIBaseDemoController {
         Global.CAN_SWIPE = true;
 
         LevelManager.timer = 60;
-        LevelManager.t = Time.time;
-        Debug.Log(LevelManager.t);
+        LevelManager.startTime = Time.time;
+        Debug.Log(LevelManager.startTime);
         TimeValue.text = LevelManager.getTimeValue.ToString();
     }
 
